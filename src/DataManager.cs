@@ -154,7 +154,7 @@ public class DataManager : MonoBehaviour
             if (MenuControl.menucontrol.helmet.Count > 0)
             {
                 var i = Random.Range(0, MenuControl.menucontrol.helmet.Count);
-                MenuControl.menucontrol.helmet[i].ChooseItem();
+                MenuControl.menucontrol.helmet[i].WinItem();
                 MenuControl.menucontrol.PanelTraThuong.gameObject.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;
                 // The icon sprite is read from the third child of Unlock, so that hierarchy must
@@ -175,7 +175,7 @@ public class DataManager : MonoBehaviour
             if (MenuControl.menucontrol.WeaponRiu.Count > 0)
             {
                 var i = Random.Range(0, MenuControl.menucontrol.WeaponRiu.Count);
-                MenuControl.menucontrol.WeaponRiu[i].ChooseItem();
+                MenuControl.menucontrol.WeaponRiu[i].WinItem();
                 MenuControl.menucontrol.PanelTraThuong.gameObject.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;
                 LuckySpinUI.luckyspin.sprIcon.spriteName = MenuControl.menucontrol.WeaponRiu[i].Unlock.transform.GetChild(2).GetComponent<UISprite>().spriteName;
@@ -196,7 +196,7 @@ public class DataManager : MonoBehaviour
             if (MenuControl.menucontrol.WeaponRiu.Count > 0)
             {
                 var i = Random.Range(0, MenuControl.menucontrol.WeaponRiu.Count);
-                MenuControl.menucontrol.WeaponRiu[i].ChooseItem();
+                MenuControl.menucontrol.WeaponRiu[i].WinItem();
                 MenuControl.menucontrol.PanelTraThuong.gameObject.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;
                 LuckySpinUI.luckyspin.sprIcon.spriteName = MenuControl.menucontrol.WeaponRiu[i].Unlock.transform.GetChild(2).GetComponent<UISprite>().spriteName;
@@ -270,7 +270,7 @@ public class DataManager : MonoBehaviour
             if (MenuControl.menucontrol.helmet.Count > 0)
             {
                 var i = Random.Range(0, MenuControl.menucontrol.helmet.Count);
-                MenuControl.menucontrol.helmet[i].ChooseItem();
+                MenuControl.menucontrol.helmet[i].WinItem();
                 MenuControl.menucontrol.PanelTraThuong.gameObject.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;
                 LuckySpinUI.luckyspin.sprIcon.spriteName = MenuControl.menucontrol.helmet[i].Unlock.transform.GetChild(2).GetComponent<UISprite>().spriteName;
@@ -290,7 +290,7 @@ public class DataManager : MonoBehaviour
             {
                 var i = Random.Range(0, MenuControl.menucontrol.WeaponRiu.Count);
                 Debug.Log(i);
-                MenuControl.menucontrol.WeaponRiu[i].ChooseItem();
+                MenuControl.menucontrol.WeaponRiu[i].WinItem();
                 MenuControl.menucontrol.PanelTraThuong.gameObject.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;
                 LuckySpinUI.luckyspin.sprIcon.spriteName = MenuControl.menucontrol.WeaponRiu[i].Unlock.transform.GetChild(2).GetComponent<UISprite>().spriteName;
@@ -310,7 +310,7 @@ public class DataManager : MonoBehaviour
             if (MenuControl.menucontrol.WeaponRiu.Count > 0)
             {
                 var i = Random.Range(0, MenuControl.menucontrol.WeaponRiu.Count);
-                MenuControl.menucontrol.WeaponRiu[i].ChooseItem();
+                MenuControl.menucontrol.WeaponRiu[i].WinItem();
                 MenuControl.menucontrol.PanelTraThuong.gameObject.SetActive(true);
                 MenuControl.menucontrol.LabelTrathuong.text = null;
                 LuckySpinUI.luckyspin.sprIcon.spriteName = MenuControl.menucontrol.WeaponRiu[i].Unlock.transform.GetChild(2).GetComponent<UISprite>().spriteName;

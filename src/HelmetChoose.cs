@@ -82,6 +82,16 @@ public class HelmetChoose : MonoBehaviour
 
 	}
 
+	/// <summary>
+	/// A prize: unlocks the helmet, saves it and equips it.
+	/// </summary>
+	public void WinItem()
+	{
+		Unlocked = true;
+		CheckUnlock();
+		ChooseItem();
+	}
+
     private void Choosing()
 	{
         // The guard repeats the check in ChooseItem because Start calls this directly.

@@ -32,6 +32,7 @@ public class LeftWave : MonoBehaviour
 
     public void RandomStartgame()
     {
+        EnemySpawn();
     }
 
     /// <summary>

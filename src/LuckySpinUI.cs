@@ -22,6 +22,7 @@ public class LuckySpinUI : MonoBehaviour
     public UILabel lbName;
     public UISprite sprIcon;
     public static int IDtrathuong;
+    public int SpinPrice = 300;
 
     private int phase; 
     private float spinSpeed; 
@@ -57,6 +58,7 @@ public class LuckySpinUI : MonoBehaviour
         // started.
         if (spinning)
         {
+            prizeTrathuong = savePrize;
             Reward(savePrize);
             spinning = false;
         }
@@ -66,6 +68,11 @@ public class LuckySpinUI : MonoBehaviour
     {
         if (spinning)
             return;
+        // A paid spin costs SpinPrice coins; with fewer nothing happens.
+        if (CoinManager.coinmanger.Coin < SpinPrice)
+            return;
+        CoinManager.coinmanger.AddCoinForPrice(-SpinPrice);
+        StartSpin();
     }
 
     IEnumerator coroSpin(SpinSlot prize)
@@ -181,7 +188,7 @@ public class LuckySpinUI : MonoBehaviour
                 // Picks one still-locked weapon at random, unlocks it, then removes it from the
                 // locked list so it cannot be won again.
                 var indWeapon = UnityEngine.Random.Range(0, MenuControl.menucontrol.weapon.Count);
-                MenuControl.menucontrol.weapon[indWeapon].ChooseItem();
+                MenuControl.menucontrol.weapon[indWeapon].WinItem();
                 // Reads the icon from a fixed child path: the second child, then its third child.
                 iconPrize = MenuControl.menucontrol.weapon[indWeapon].transform.GetChild(1).transform.GetChild(2).GetComponent<UISprite>().spriteName;
 				stat.Add(prize.num);
@@ -190,7 +197,7 @@ public class LuckySpinUI : MonoBehaviour
             case SLOT_TYPE.HAT:
                 var indHat = UnityEngine.Random.Range(0, MenuControl.menucontrol.helmet.Count);
                 
-                MenuControl.menucontrol.helmet[indHat].ChooseItem();
+                MenuControl.menucontrol.helmet[indHat].WinItem();
                 iconPrize = MenuControl.menucontrol.helmet[indHat].transform.GetChild(1).transform.GetChild(2).GetComponent<UISprite>().spriteName;
                 stat.Add(prize.num);
                 MenuControl.menucontrol.helmet.Remove(MenuControl.menucontrol.helmet[indHat]);

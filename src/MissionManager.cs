@@ -623,6 +623,8 @@ public class MissionManager : MonoBehaviour {
     {
         if(missionmanager.BattleBoss == true)
         {
+            // The boss game is over: the next game is a normal one.
+            PlayerPrefs.DeleteKey("BattleBoss");
             return;
         }
         foreach (Nhiemvu _nhiemvu in nhiemvu)
@@ -929,9 +931,8 @@ public class MissionManager : MonoBehaviour {
                 }
             }
         } 
-        // Integer division: 3/3 is 1, so this test never holds for three slots, and the level does
-        // not advance here.
-        if((MissionCompleted/3)==2)
+        // All three slots complete: the level advances.
+        if(MissionCompleted == 3)
         {
             LevelMission++;
             PlayerPrefs.SetInt("levelMission", LevelMission);

@@ -1,0 +1,42 @@
+/// <summary>
+/// One name per mission id (the value). The name is the PlayerPrefs key of that mission's progress.
+/// </summary>
+public enum MissionType
+{
+    KillEnemies = 1,
+    KillEnemiesIn1Game = 2,
+    KillEnemyKind = 3,
+    KillWithWeapon = 4,
+    UltimateKills = 5,
+    KillWithoutMiss = 6,
+    KillOneSide = 7,
+    WeaponUltimateKills = 8,
+    KillEnemyKindIn1Game = 9,
+    QuickActionKills = 10,
+    KilledByEnemy = 11,
+    UseUltimate = 12,
+    KillInTime = 13,
+    KillEnemyKindWithWeapon = 14,
+    PointsCollectingCoins = 15,
+    PointsIn1Game = 16,
+    PointsInTotal = 17,
+    PickUpWeapon = 18,
+    CollectCoins = 19,
+    CollectSuperCoins = 20,
+    CollectCoinsIn1Game = 21,
+    Survive = 22,
+    Die = 23,
+    HeavyAttacks = 24,
+    HeavyAttacksIn1Game = 25,
+    UseUltimateIn1Game = 27,
+    UseProtectiveCharm = 28,
+    ComboCoins = 29,
+    UnlockHelmets = 30,
+    UseWeaponUltimate = 32,
+    PointsWithMultiplier = 33,
+    PointsWithHeavyAttack = 36,
+    WeaponHeavyAttacks = 37,
+    CollectSuperCoinsIn1Game = 38,
+    UltimateKillEnemyKind = 39,
+    UnlockWeapons = 40
+}
