@@ -158,6 +158,7 @@ public static class GamePlayScene
 			gc.ScaleBlood[i] = Add<TweenScale>(gc.Blood[i]);
 		}
 		gc.baseDistance = 3;
+		gc.timeauto = 1800;
 		gc.xCoin = 1;
 
 		// Missions.
