@@ -40,7 +40,7 @@ namespace UnityEngine
 			foreach (var go in objects) go.destroyed = true;
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
 			keysPressed.Clear(); keysThisFrame.Clear(); pendingScene = null; LoadedScene = null;
-			Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
+			Time.time = 0; now = 0; Time.deltaTime = 0; Time.timeScale = 1;
 			PlayerPrefs.Reload();
 		}
 
@@ -59,26 +59,28 @@ namespace UnityEngine
 		public static void Run(float seconds) { for (float t = 0; t < seconds - 1e-4f; t += FrameTime) Step(); }
 
 		static int frame;
+		static double now;
 
 		public static void Step()
 		{
 			frame++;
 			keysThisFrame.Clear(); keysThisFrame.UnionWith(keysPressed); keysPressed.Clear();
 			Time.deltaTime = FrameTime * Time.timeScale;
-			Time.time += Time.deltaTime;
+			now += Time.deltaTime;
+			Time.time = (float)now;
 			DestroyDue();
 			var live = Behaviours().ToList();
 			foreach (var b in live) if (!b.started && Live(b)) { b.started = true; Call(b, "Start"); }
 			foreach (var b in live) if (b.started && Live(b)) Call(b, "Update");
 			foreach (var p in invokes.ToList())
-				if (p.due <= Time.time) { invokes.Remove(p); if (p.owner) Call(p.owner, p.method); }
+				if (p.due <= Time.time + 1e-4f) { invokes.Remove(p); if (p.owner) Call(p.owner, p.method); }
 			foreach (var c in coroutines.ToList()) if (!c.done && c.frame != frame && Due(c)) Advance(c);
 			coroutines.RemoveAll(c => c.done);
 			DestroyDue();
 			if (pendingScene != null) { var s = pendingScene; pendingScene = null; LoadScene(s); }
 		}
 
-		static void DestroyDue() { foreach (var d in destroys.ToList()) if (d.due <= Time.time) { destroys.Remove(d); DestroyNow(d.obj); } }
+		static void DestroyDue() { foreach (var d in destroys.ToList()) if (d.due <= Time.time + 1e-4f) { destroys.Remove(d); DestroyNow(d.obj); } }
 
 		static bool Live(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 		static IEnumerable<MonoBehaviour> Behaviours() { return objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>()); }
@@ -116,7 +118,7 @@ namespace UnityEngine
 			if (!c.owner || !c.owner.gameObject.activeInHierarchy) { c.done = true; return false; }
 			switch (c.waitFor)
 			{
-				case WaitForSeconds _: return Time.time >= c.resumeAt - 1e-5f;
+				case WaitForSeconds _: return Time.time >= c.resumeAt - 1e-4f;
 				case Coroutine inner: return inner.done;
 				case CustomYieldInstruction y: return !y.keepWaiting;
 				default: return true;
