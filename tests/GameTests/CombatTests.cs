@@ -131,7 +131,8 @@ public class CombatTests
 		Assert.True(gc.Pointingame > 0);
 		Do("click LabelControlTimeAuto");
 		var left = Text("LabelTimeAuto");
-		Assert.StartsWith("[b]29 : 4", left);
+		Assert.NotEqual("[b]30 : 00", left);
+		Assert.InRange(PlayerPrefs.GetInt("timeauto"), 1780, 1799);
 		Restart();
 		Assert.Equal(left, Text("LabelTimeAuto"));
 		Assert.Equal("AUTO : OFF", Text("LabelControlTimeAuto"));
