@@ -37,7 +37,7 @@ namespace UnityEngine
 		/// <summary>Destroys everything, clears time, keys and the PlayerPrefs cache.</summary>
 		public static void Reset()
 		{
-			foreach (var go in objects) go.destroyed = true;
+			foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroys.Clear();
 			keysPressed.Clear(); keysThisFrame.Clear(); pendingScene = null; LoadedScene = null;
 			Time.time = 0; now = 0; Time.deltaTime = 0; Time.timeScale = 1;
