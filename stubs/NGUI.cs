@@ -8,7 +8,6 @@ public class UIWidget : MonoBehaviour
 {
 	public int width = 100, height = 100;
 	public Color color = new Color(1, 1, 1);
-	public float alpha = 1;
 	public virtual void MakePixelPerfect() { }
 }
 
@@ -56,7 +55,6 @@ public abstract class UITweener : MonoBehaviour
 	public void ResetToBeginning() { factor = direction < 0 ? 1 : 0; Sample(factor); }
 	public void PlayForward() { direction = 1; }
 	public void PlayReverse() { direction = -1; }
-	public bool isPlaying { get { return direction != 0; } }
 
 	void Update()
 	{

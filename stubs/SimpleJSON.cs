@@ -33,8 +33,6 @@ namespace SimpleJSON
 			get { return exists && element.ValueKind == JsonValueKind.Array && aIndex >= 0 && aIndex < element.GetArrayLength() ? Wrap(element[aIndex]) : new JSONNode(); }
 		}
 
-		public int Count { get { return exists && element.ValueKind == JsonValueKind.Array ? element.GetArrayLength() : 0; } }
-
 		public string Value
 		{
 			get
@@ -62,7 +60,6 @@ namespace SimpleJSON
 			else if (element.ValueKind == JsonValueKind.Object) foreach (var p in element.EnumerateObject()) yield return Wrap(p.Value);
 		}
 		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
-		public override string ToString() { return exists ? element.GetRawText() : ""; }
 	}
 
 	public class JSONArray : JSONNode { }

@@ -42,7 +42,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
-		internal bool keep, isAsset;
+		internal bool keep;
 		public string tag = "Untagged";
 		public bool activeSelf { get; private set; } = true;
 		public Transform transform { get; }
@@ -54,7 +54,7 @@ namespace UnityEngine
 			this.name = name;
 			transform = new Transform();
 			Attach(transform);
-			if (!Engine.buildingAsset) Engine.objects.Add(this); else isAsset = true;
+			if (!Engine.buildingAsset) Engine.objects.Add(this);
 		}
 
 		void Attach(Component c) { c.gameObject = this; components.Add(c); }
