@@ -234,6 +234,7 @@ public static class GamePlayScene
 			Button(item, new EventDelegate(h, "ChooseItem"));
 		}
 		var gridWeapon = Go("GridWeapon", menu.PanelMenu);
+		menu.GridWeapon = gridWeapon.transform;
 		int[] weaponKinds = { 0, 1, 2, 3, 4, 4 };
 		for (int i = 0; i < weaponKinds.Length; i++)
 		{

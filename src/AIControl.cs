@@ -33,7 +33,6 @@ public class AIControl : MonoBehaviour
     public float standDistance = 0.5f;
     public float timeRateAttack = 1.5f;
     float timeNextAttack;
-    bool isDead;
 
     void Awake()
     {
@@ -107,11 +106,6 @@ public class AIControl : MonoBehaviour
 
     void Die()
     {
-        if (isDead)
-        {
-            return;
-        }
-        isDead = true;
         GameControl gc = GameControl.gamecontrol;
         if (RightSide)
         {

@@ -15,7 +15,7 @@ public class MenuControl : MonoBehaviour
     public UIGrid GridPack;
     public GameObject PanelTraThuong;
     public UILabel LabelTrathuong;
-    public Transform CenterWeapon;
+    public Transform GridWeapon;
 
     public List<HelmetChoose> HelmetShop = new List<HelmetChoose>();
     // Helmets and weapons still locked: the pools that prizes come from.
@@ -62,9 +62,12 @@ public class MenuControl : MonoBehaviour
         MissionManager.missionmanager.UnlockItem(2);
     }
 
+    /// <summary>
+    /// Slides the weapon grid so that the child stands at the centre of the screen.
+    /// </summary>
     public void GridWeaponCenterOnchild(Transform child)
     {
-        CenterWeapon = child;
+        GridWeapon.position = GridWeapon.position - new Vector3(child.position.x, 0, 0);
     }
 
     /// <summary>

@@ -73,13 +73,11 @@ public class PlayerControl : MonoBehaviour
         {
             atkCount = 1;
         }
-        anim.AnimationName = "attack" + atkCount;
     }
 
     public void HeavyAttack()
     {
         HeavyAtk = true;
-        anim.AnimationName = "heavy";
         StartCoroutine(DashHeavy());
     }
 
@@ -128,7 +126,6 @@ public class PlayerControl : MonoBehaviour
     void StrikeUltimate(float reach, bool frontOnly)
     {
         UseUltimate = true;
-        anim.AnimationName = "ultimate";
         MissionManager.missionmanager.UseUltimate(IDtype);
         GameControl gc = GameControl.gamecontrol;
         foreach (List<AIControl> list in new[] { gc.rightList, gc.leftList })
@@ -184,7 +181,6 @@ public class PlayerControl : MonoBehaviour
     void Die()
     {
         isDie = true;
-        anim.AnimationName = "die";
         MissionManager.missionmanager.PlayerDie(idKiller, (int)timePlay);
         GameControl.gamecontrol.ControlEndgame();
         ShowPanelGameOver();

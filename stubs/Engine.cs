@@ -85,15 +85,14 @@ namespace UnityEngine
 		static bool Live(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 		static IEnumerable<MonoBehaviour> Behaviours() { return objects.ToList().SelectMany(o => o.components.OfType<MonoBehaviour>()); }
 
-		/// <summary>Calls a method by name, public or not, as Unity's messages do; true if it exists.</summary>
-		public static bool Call(object target, string method, params object[] args)
+		/// <summary>Calls a method without arguments by name, public or not, as Unity's messages do.</summary>
+		public static void Call(object target, string method)
 		{
 			for (var t = target.GetType(); t != null; t = t.BaseType)
 			{
-				var m = t.GetMethod(method, All | BindingFlags.DeclaredOnly, null, args.Select(a => a.GetType()).ToArray(), null);
-				if (m != null) { m.Invoke(target, args); return true; }
+				var m = t.GetMethod(method, All | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+				if (m != null) { m.Invoke(target, null); return; }
 			}
-			return false;
 		}
 
 		internal static void Awake(GameObject go)

@@ -1,6 +1,5 @@
 // Stand-in for the Spine runtime (a renderer): SkeletonAnimation keeps a skeleton whose facing
-// and slot attachments are set by the scripts, and the animation that plays. Also the TMPro
-// namespace that Mission.cs imports.
+// and slot attachments are set by the scripts. Also the TMPro namespace that Mission.cs imports.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -21,7 +20,6 @@ namespace Spine.Unity
 	public class SkeletonAnimation : MonoBehaviour
 	{
 		[NonSerialized] public Skeleton skeleton = new Skeleton();
-		public string AnimationName;
 	}
 }
 

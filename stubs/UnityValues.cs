@@ -1,6 +1,6 @@
 // Stand-in for Unity's value types and the plain engine parts the scripts touch (UnityEngine,
 // UnityEngine.Events, UnityEngine.Video, UnityEngine.SceneManagement, UnityEngine.UI): maths,
-// colours, textures, physics and audio parts that only keep what is set on them, and events.
+// colours, textures, and physics and audio parts that do nothing here, and events.
 using System;
 using System.Collections.Generic;
 
@@ -30,10 +30,6 @@ namespace UnityEngine
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-		public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).magnitude < 1e-5f; }
-		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
-		public override bool Equals(object o) { return o is Vector3 v && v == this; }
-		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Lerp(0, 1, t); }
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
 		public static float Angle(Vector3 from, Vector3 to)
@@ -43,7 +39,6 @@ namespace UnityEngine
 			float dot = (from.x * to.x + from.y * to.y + from.z * to.z) / d;
 			return (float)(Math.Acos(Math.Clamp(dot, -1f, 1f)) * 180 / Math.PI);
 		}
-		public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
 	}
 
 	/// <summary>Kept as Euler angles: the scripts only build and turn rotations.</summary>
@@ -81,21 +76,20 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture;
 		public Rect rect;
-		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { rect = rect }; }
 	}
 
 	public class Camera : Behaviour { public float orthographicSize = 5; }
 	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-	public class Rigidbody : Component { public Vector3 force; public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) { force = force + f; } }
-	public class Rigidbody2D : Component { public Vector2 force; public void AddForce(Vector2 f) { force = new Vector2(force.x + f.x, force.y + f.y); } }
+	public class Rigidbody : Component { public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force) { } }
+	public class Rigidbody2D : Component { public void AddForce(Vector2 f) { } }
 	public class HingeJoint : Component { }
 	public class Collider : Component { public bool isTrigger; }
 	public static class Physics { public static void IgnoreCollision(Collider a, Collider b) { } }
 	public class AudioClip : Object { }
-	public class AudioSource : Behaviour { public AudioClip clip; public int playCount; public void Play() { playCount++; } }
-	public class Animator : Behaviour { public string state; public void Play(string stateName) { state = stateName; } }
+	public class AudioSource : Behaviour { public AudioClip clip; public void Play() { } }
+	public class Animator : Behaviour { public void Play(string stateName) { } }
 
 	public class AndroidJavaObject
 	{
@@ -128,8 +122,7 @@ namespace UnityEngine.Video
 	public class VideoPlayer : Behaviour
 	{
 		public string url;
-		public bool isPlaying;
-		public void Play() { isPlaying = true; Debug.Log("Playing video " + url); }
+		public void Play() { Debug.Log("Playing video " + url); }
 	}
 }
 

@@ -12,12 +12,8 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<byte[]> task;
 
-		public string url { get; }
-		public string error { get; private set; }
-
 		public WWW(string url)
 		{
-			this.url = url;
 			var target = Redirect(url);
 			if (target.StartsWith("file://"))
 				try { task = Task.FromResult(System.IO.File.ReadAllBytes(new Uri(target).LocalPath)); }
@@ -43,9 +39,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!isDone) return new byte[0];
-				if (task.IsFaulted) { error = task.Exception.InnerException.Message; return new byte[0]; }
-				return task.Result;
+				return isDone && !task.IsFaulted ? task.Result : new byte[0];
 			}
 		}
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
