@@ -41,8 +41,9 @@ public class MissionTests
 		WaitInReach(true);
 		Do("tap right", "wait 0.1");
 		Assert.Equal("Kill 5 enemies on the right side in a row ( 20% )", Text("TextMission2"));
+		Do("wait 0.5");
 		WaitInReach(false);
-		Do("wait 0.7", "tap left", "wait 0.1");
+		Do("tap left", "wait 0.1");
 		Assert.Equal("Kill 5 enemies on the right side in a row ( 0% )", Text("TextMission2"));
 	}
 
