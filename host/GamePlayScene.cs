@@ -218,7 +218,7 @@ public static class GamePlayScene
 			var item = Go(name, grid);
 			lockGo = Go("Lock", item);
 			unlock = Go("Unlock", item);
-			equip = Go("Equip", unlock);
+			equip = Go("Equip", unlock, false);
 			notEquip = Go("NotEquip", unlock);
 			Add<UISprite>(Go("Icon", unlock), s => s.spriteName = name);
 			return item;

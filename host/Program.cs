@@ -33,6 +33,7 @@ public static class Program
 	{
 		var parts = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 		string arg = parts.Length > 1 ? parts[1].Trim() : "";
+		var scene = GameControl.gamecontrol;
 		switch (parts[0])
 		{
 			case "tap" when arg == "left" || arg == "right":
@@ -58,6 +59,8 @@ public static class Program
 				Console.WriteLine("Unknown command: " + line);
 				break;
 		}
+		// A click or key that reloaded the scene lets it start, as at launch.
+		if (GameControl.gamecontrol != scene && parts[0] != "wait") Engine.Run(0.5f);
 	}
 
 	/// <summary>A touch at that fraction of the screen's width, dragged dx pixels, as NGUI delivers it.</summary>

@@ -59,7 +59,7 @@ public class AIControl : MonoBehaviour
         if (!Enoughdistance)
         {
             float step = Mathf.Min(speed * Time.deltaTime, distance - standDistance / 2);
-            transform.position = transform.position + new Vector3(RightSide ? -step : step, 0, 0);
+            transform.position = transform.position + new Vector3(transform.position.x > player.transform.position.x ? -step : step, 0, 0);
             timeNextAttack = Time.time + timeRateAttack;
         }
         else if (Time.time >= timeNextAttack)

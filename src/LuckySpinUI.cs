@@ -218,7 +218,7 @@ public class LuckySpinUI : MonoBehaviour
         minus = 0;
         foreach (var p in slots)
         {
-            var numMax = -1;
+            var numMax = 0;
             float minusRate = 0f;
             // Coin and charm slots keep their base rate and only receive the redistributed share
             // afterwards.
@@ -322,7 +322,7 @@ public class LuckySpinUI : MonoBehaviour
         switch (IDtrathuong)
         {
             case 0:
-                // Pays the last spin's slot amount. For item prizes, that amount was set to -1 in
+                // Pays the last spin's slot amount. For item prizes, that amount was set to 0 in
                 // PrepareReward.
                 CoinManager.coinmanger.AddCoinForPrice(prizeTrathuong.num); 
                 MenuControl.menucontrol.Replay();

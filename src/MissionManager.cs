@@ -363,7 +363,7 @@ public class MissionManager : MonoBehaviour {
                 _Textnhiemvu.text = Perform + " " + _soluong + " " + heavyattack + " " + in1game + " ( " + (int)((_SLhoanthanh / _soluong) * 100) + "% )";
                 break;
             case 27:
-                _Textnhiemvu.text = UseUltimatestring + _soluong + " " + time +" " + in1game + " ( " + (int)((_SLhoanthanh / _soluong) * 100) + "% )";
+                _Textnhiemvu.text = UseUltimatestring + " " + _soluong + " " + time +" " + in1game + " ( " + (int)((_SLhoanthanh / _soluong) * 100) + "% )";
                 break;
             case 28:
                 _Textnhiemvu.text = Use+" protective charm " + _soluong + " " + time + " ( " + (int)((_SLhoanthanh / _soluong) * 100) + "% )";
@@ -821,7 +821,7 @@ public class MissionManager : MonoBehaviour {
         foreach (Nhiemvu _nhiemvu in nhiemvu)
         {
             //Get number played
-            if (_nhiemvu.type == 6)
+            if (_nhiemvu.type == 6 && _nhiemvu.id != 29)
             {
                 if(_nhiemvu.id == 25)
                 {

@@ -88,7 +88,8 @@ public class PlayerControl : MonoBehaviour
         GameControl gc = GameControl.gamecontrol;
         List<AIControl> list = dir == 0 ? gc.rightList : gc.leftList;
         float dash = list.Count > 0 ? list[0].distance : gc.baseDistance;
-        gc.MoveHeavy(dir == 0 ? dash : -dash, timeHeavy);
+        // MoveHeavy moves the train by x - 0.25: both dashes stop 0.25 short of the enemy.
+        gc.MoveHeavy(dir == 0 ? dash : 0.5f - dash, timeHeavy);
         MissionManager.missionmanager.UseHeavyAtk(IDtype);
         yield return new WaitForSeconds(timeHeavy);
         if (list.Count > 0)

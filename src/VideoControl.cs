@@ -51,6 +51,7 @@ public class VideoControl : MonoBehaviour {
                 LormeTix.CrossPromotion.Controller.instance.bannerReady.AddListener(ShowBanner);
                 LormeTix.CrossPromotion.Controller.instance.metadataReady.AddListener(MetadataReady);
                 LormeTix.CrossPromotion.Controller.instance.videoReady.AddListener(ShowVideo);
+                LormeTix.CrossPromotion.Controller.instance.iconReady.AddListener(ShowIcon);
                 LormeTix.CrossPromotion.Controller.instance.Init("com.lormetix.shadowfightbattle");
             
         }

@@ -195,7 +195,7 @@ namespace UnityEngine
 	public static class Random
 	{
 		internal static System.Random rng = new System.Random();
-		public static int Range(int min, int max) { return max > min ? rng.Next(min, max) : min; }
+		public static int Range(int min, int max) { return max != min ? rng.Next(Math.Min(min, max), Math.Max(min, max)) : min; }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 	}
 

@@ -107,13 +107,13 @@ namespace UnityEngine.Events
 	{
 		readonly List<Action> listeners = new List<Action>();
 		public void AddListener(Action call) { listeners.Add(call); }
-		public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
+		public void Invoke() { foreach (var l in listeners.ToArray()) if (!(l.Target is Object o) || o) l(); }
 	}
 	public class UnityEvent<T0>
 	{
 		readonly List<Action<T0>> listeners = new List<Action<T0>>();
 		public void AddListener(Action<T0> call) { listeners.Add(call); }
-		public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) l(arg); }
+		public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) if (!(l.Target is Object o) || o) l(arg); }
 	}
 }
 

@@ -55,6 +55,20 @@ public class CombatTests
 	}
 
 	[Fact]
+	public void LeftSwipeLeavesTheSurvivorAtTheFighterWhereItStrikes()
+	{
+		Start();
+		LeftWave.leftWave.AILeftCount = 10;
+		Play();
+		var shielder = WaitInReach(false);
+		Assert.Equal(AIControl.Type.Shield, shielder.AIType);
+		Do("swipe left", "wait 2");
+		Assert.Equal(1, shielder.HP);
+		Assert.True(shielder.Enoughdistance);
+		Assert.True(Fighter.HP < 3);
+	}
+
+	[Fact]
 	public void FirstGameTutorialSlowsTimeUntilTheTap()
 	{
 		Start(("CheckTut", 0));
@@ -162,7 +176,7 @@ public class CombatTests
 		Play();
 		Do("wait 12");
 		Assert.True(Fighter.isDie);
-		Do("click BtnReplay", "wait 0.5");
+		Do("click BtnReplay");
 		Assert.False(mm.BattleBoss);
 		Assert.Equal(3, Fighter.HP);
 	}

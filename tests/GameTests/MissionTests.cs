@@ -71,4 +71,20 @@ public class MissionTests
 		Do("tap right", "wait 0.1");
 		Assert.Equal(0, PlayerPrefs.GetInt("KillEnemies"));
 	}
+
+	[Fact]
+	public void HeavyAttacksLeaveTheComboCoinMissionAndCoinRunsFillIt()
+	{
+		Start(("levelMission", 4));
+		Play();
+		Do("swipe right", "wait 0.5", "swipe left", "wait 0.5");
+		Assert.Equal("Reach 3 combo coins ( 0% )", Text("TextMission3"));
+		for (int i = 0; i < 2; i++)
+		{
+			for (int f = 0; f < 300 && !gc.PrefabCoin.activeSelf; f++) Engine.Step();
+			gc.PrefabCoin.transform.position = Fighter.transform.position;
+			Do("wait 0.1");
+		}
+		Assert.Equal("Reach 3 combo coins ( 33% )", Text("TextMission3"));
+	}
 }

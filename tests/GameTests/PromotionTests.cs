@@ -7,12 +7,17 @@ using static Game;
 
 public class PromotionTests
 {
-	static string Launch()
+	static void ServePromotion()
 	{
 		var promo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/promo/"));
+		Environment.SetEnvironmentVariable("UNITY_WWW_REDIRECT", "https://promo.example/=file://" + promo);
+	}
+
+	static string Launch()
+	{
 		return Output(() =>
 		{
-			Environment.SetEnvironmentVariable("UNITY_WWW_REDIRECT", "https://promo.example/=file://" + promo);
+			ServePromotion();
 			Restart();
 			Engine.Run(0.5f);
 		});
@@ -26,6 +31,7 @@ public class PromotionTests
 		Assert.Contains("Show Banner", log);
 		Assert.True(Find("PanelVideo").activeSelf);
 		Assert.Equal(320, Get<VideoControl>("VideoControl").sprBanner.width);
+		Assert.NotNull(Get<VideoControl>("VideoControl").sprIcon.sprite2D);
 		Assert.Equal(Path.Combine(SaveDir, "video-skyrunner.mp4"), Get<VideoControl>("VideoControl").videoPlayer.url);
 		Assert.Contains("OpenURL: https://store.example/details?id=com.example.skyrunner", Output(() => Do("click BtnCrossPromotion")));
 		Do("click BtnHideVideo");
@@ -48,11 +54,17 @@ public class PromotionTests
 	}
 
 	[Fact]
-	public void WithoutTheAddressTheFetchFailsAndIsTriedAgain()
+	public void WithoutTheAddressTheFetchFailsAndIsTriedAgainForTheSceneThatIsOpen()
 	{
 		Start();
 		Assert.False(Find("PanelVideo").activeSelf);
 		Assert.Equal("", Controller.instance.GetStoreURL());
 		Assert.Contains("Loading: https://promo.example/appdata.txt", Output(() => Do("wait 30")));
+		MenuControl.menucontrol.Replay();
+		Engine.Step();
+		ServePromotion();
+		var log = Output(() => Do("wait 30"));
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "Show Banner"));
+		Assert.True(Find("PanelVideo").activeSelf);
 	}
 }

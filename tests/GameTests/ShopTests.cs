@@ -139,6 +139,19 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void WheelItemPrizeIsUnlockedAndEquippedAndPaysNoCoins()
+	{
+		Start();
+		foreach (var s in LuckySpinUI.luckyspin.slots) s.winrate = s.sType == SLOT_TYPE.HAT ? 100 : 0;
+		Do("click BtnLuckySpin", "click BtnStartSpin", "wait 20", "click BtnReward", "wait 0.1");
+		Assert.Equal(0, CoinManager.coinmanger.Coin);
+		var won = MenuControl.menucontrol.HelmetShop.Single(h => h.Equip.activeSelf);
+		Assert.True(won.Unlocked);
+		Assert.NotEqual(0, won.ID);
+		Assert.Equal(won.ID, PlayerPrefs.GetInt("chooseHelmet"));
+	}
+
+	[Fact]
 	public void PaidSpinNeedsItsPriceInCoins()
 	{
 		Start(("Coin", 299));
@@ -162,6 +175,7 @@ public class ShopTests
 		Restart();
 		Assert.True(Get<HelmetChoose>("Helmet1").Equip.activeSelf);
 		Assert.False(Get<HelmetChoose>("Helmet0").Equip.activeSelf);
+		Assert.False(Get<HelmetChoose>("Helmet2").Equip.activeSelf);
 		Assert.True(Get<WeaponChoose>("Weapon2").Equip.activeSelf);
 		Assert.Equal("helmet43", Fighter.anim.skeleton.GetAttachment("helmet"));
 		Assert.Equal("helmet43", gc.PlayerInShop[0].anim.skeleton.GetAttachment("helmet"));
