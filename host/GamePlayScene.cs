@@ -240,7 +240,7 @@ public static class GamePlayScene
 		{
 			var item = ShopItem("Weapon" + i, gridWeapon, out var l, out var u, out var e, out var n);
 			int id = i;
-			var w = Add<WeaponChoose>(item, c => { c.ID = id; c.IDtype = weaponKinds[id]; c.UnlockPrice = 800 * id; c.Lock = l; c.Unlock = u; c.Equip = e; c.NotEquip = n; });
+			var w = Add<WeaponChoose>(item, c => { c.ID = id; c.IDtype = weaponKinds[id]; c.Lock = l; c.Unlock = u; c.Equip = e; c.NotEquip = n; });
 			Button(item, new EventDelegate(w, "ChooseItem"));
 		}
 		menu.GridPack = Add<UIGrid>(Go("GridPack", menu.PanelMenu));
@@ -286,7 +286,7 @@ public static class GamePlayScene
 		spin.lbName = Label("LabelName", spin.panel);
 		spin.sprIcon = iconTrathuong;
 		var slotTypes = new[] { SLOT_TYPE.COIN, SLOT_TYPE.WEAPON, SLOT_TYPE.COIN, SLOT_TYPE.PROTECTCHARM, SLOT_TYPE.COIN, SLOT_TYPE.HAT, SLOT_TYPE.COIN, SLOT_TYPE.PROTECTCHARM };
-		int[] slotNums = { 100, -1, 200, 1, 500, -1, 1000, 2 };
+		int[] slotNums = { 100, 0, 200, 1, 500, 0, 1000, 2 };
 		float[] slotRates = { 25, 10, 20, 10, 15, 10, 5, 5 };
 		spin.slots = new SpinSlot[8];
 		for (int i = 0; i < 8; i++)

@@ -8,7 +8,6 @@ public class WeaponChoose : MonoBehaviour
 {
     public int ID;
     public int IDtype;
-    public int UnlockPrice;
     public bool Unlocked;
 
     public GameObject Lock;
