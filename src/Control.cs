@@ -40,13 +40,14 @@ public class Control : MonoBehaviour {
         Vector3 pos = UICamera.lastEventPosition - new Vector2(Screen.width / 2, Screen.height / 2);
         Vector3 object_pos = pos - firstPos;
 
-        // firstPos is not reset here, so every drag event past 100 pixels fires the action again.
-        if (object_pos.x >= 100)
+        // Only the first drag event past 100 pixels fires the action; dragging stays set until the
+        // release, so the rest of the swipe does nothing.
+        if (!dragging && object_pos.x >= 100)
         {
             dragging = true;
             GameControl.gamecontrol.DragRight();
         }
-        else if (object_pos.x <= -100)
+        else if (!dragging && object_pos.x <= -100)
         {
             dragging = true;
             GameControl.gamecontrol.DragLeft();

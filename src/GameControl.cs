@@ -897,11 +897,11 @@ public class GameControl : MonoBehaviour
     }
     public void CoroUltimate()
     {
-        // All three skill bars start filling at the same moment. Each is lerped toward 30 and
-        // divided by its own TimeUltimate.
-        StartCoroutine(CountdownUltimate(0, 30, TimeUltimate, Fill1));
-        StartCoroutine(CountdownUltimate(0, 30, TimeUltimate2, Fill2));
-        StartCoroutine(CountdownUltimate(0, 30, TimeUltimate3, Fill3));
+        // All three skill bars start filling at the same moment. Each is lerped toward its own
+        // TimeUltimate and divided by it, so it is full once that time has run.
+        StartCoroutine(CountdownUltimate(0, TimeUltimate, TimeUltimate, Fill1));
+        StartCoroutine(CountdownUltimate(0, TimeUltimate2, TimeUltimate2, Fill2));
+        StartCoroutine(CountdownUltimate(0, TimeUltimate3, TimeUltimate3, Fill3));
     }
     public void Ultimate1()
     {
@@ -940,7 +940,7 @@ public class GameControl : MonoBehaviour
             return;
         }
         CurrentPlayer.Ultimate(2);
-
+        Fill2.GetComponent<UISprite>().fillAmount = 0;
         StartCoroutine(CountdownUltimate(0, TimeUltimate2, TimeUltimate2, Fill2));
     }
     public void Ultimate3()
@@ -958,6 +958,7 @@ public class GameControl : MonoBehaviour
             return;
         }
         CurrentPlayer.Ultimate(3);
+        Fill3.GetComponent<UISprite>().fillAmount = 0;
         StartCoroutine(CountdownUltimate(0, TimeUltimate3, TimeUltimate3, Fill3));
     }
     IEnumerator Coinspawn(float timesinh)

@@ -87,7 +87,7 @@ public class LeftWave : MonoBehaviour
             {
                 IdAISpawn = 1;
             }
-            else if (k > 70 && k < 90)
+            else if (k >= 70 && k < 90)
             {
                 IdAISpawn = 2;
             }
@@ -111,11 +111,11 @@ public class LeftWave : MonoBehaviour
             {
                 IdAISpawn = 1;
             }
-            else if (k >55 && k < 75)
+            else if (k >=55 && k < 75)
             {
                 IdAISpawn = 2;
             }
-            else if (k>75 && k < 95)
+            else if (k>=75 && k < 95)
             {
                 IdAISpawn = 3;
             }

@@ -632,10 +632,10 @@ public class MissionManager : MonoBehaviour {
             //Get number played
             if (_nhiemvu.type == 2)
             {
-                // This returns from the whole method, so later slots are not updated either.
+                // A death to another enemy skips only this slot; later slots are still updated.
                 if(_nhiemvu.id==11 && _nhiemvu.IDdieukien != idDieukien)
                 {
-                    return;
+                    continue;
                 }
                 if(_nhiemvu.id == 22)
                 {
@@ -831,10 +831,10 @@ public class MissionManager : MonoBehaviour {
                 {
                     _nhiemvu.in1game = false;
                 }
-                // A non-matching weapon returns from the whole method, skipping any later slots.
+                // A non-matching weapon skips only this slot; later slots are still counted.
                 if(_nhiemvu.id == 37 && _nhiemvu.IDdieukien != idDieukien)
                 {
-                    return;
+                    continue;
                 }
                 if (_nhiemvu.Soluonghientai < _nhiemvu.TargetValue)
                 {
@@ -869,7 +869,7 @@ public class MissionManager : MonoBehaviour {
                 }
                 if (_nhiemvu.id == 32 && _nhiemvu.IDdieukien != idDieukien)
                 {
-                    return;
+                    continue;
                 }
                 if (_nhiemvu.Soluonghientai < _nhiemvu.TargetValue)
                 {

@@ -19,8 +19,9 @@ namespace GoogleMobileAds.Api
 	public class BannerView
 	{
 		bool loaded;
+		public event EventHandler<EventArgs> OnAdLoaded;
 		public BannerView(string adUnitId, AdSize size, AdPosition position) { }
-		public void LoadAd(AdRequest request) { loaded = !MobileAds.NoFill; }
+		public void LoadAd(AdRequest request) { loaded = !MobileAds.NoFill; if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty); }
 		public void Show() { if (loaded) Debug.Log("Admob banner shown"); }
 	}
 	public class InterstitialAd
@@ -30,6 +31,7 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request) { loaded = !MobileAds.NoFill; }
 		public bool IsLoaded() { return loaded; }
 		public void Show() { loaded = false; Debug.Log("Admob interstitial shown"); }
+		public void Destroy() { loaded = false; }
 	}
 	public class RewardBasedVideoAd
 	{
@@ -92,6 +94,10 @@ namespace UnityEngine.Advertisements
 		{
 			Debug.Log("Unity Ads " + placementId + " shown");
 			options?.resultCallback?.Invoke(ShowResult.Finished);
+		}
+		public static class Banner
+		{
+			public static void Show(string placementId) { Debug.Log("Unity Ads banner " + placementId + " shown"); }
 		}
 	}
 }

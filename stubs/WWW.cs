@@ -43,6 +43,7 @@ namespace UnityEngine
 			}
 		}
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
+		public string error { get { return isDone && task.IsFaulted ? task.Exception.GetBaseException().Message : null; } }
 
 		/// <summary>Takes the image's size from its PNG header; the pixels are not kept.</summary>
 		public void LoadImageIntoTexture(Texture2D tex)

@@ -46,7 +46,18 @@ public class CombatTests
 		Do("tap right");
 		Assert.True(Fighter.Stun);
 		Assert.Equal(2, shielder.HP);
-		Do("wait 0.7", "swipe right", "wait 0.5");
+		Do("wait 0.7");
+		// One long swipe whose drag events go on after its heavy attack is over: one attack only.
+		var control = Find("Control");
+		UICamera.lastEventPosition = new Vector2(Screen.width / 2, Screen.height / 2);
+		control.SendMessage("OnPress", true);
+		foreach (var (dx, wait) in new[] { (150, "wait 0.4"), (300, "wait 0.1") })
+		{
+			UICamera.lastEventPosition = new Vector2(Screen.width / 2 + dx, Screen.height / 2);
+			control.SendMessage("OnDrag", new Vector2(150, 0));
+			Do(wait);
+		}
+		control.SendMessage("OnPress", false);
 		Assert.False(shielder.isShield);
 		Assert.Equal(1, shielder.HP);
 		Assert.Equal("[s]Perform 1 heavy attacks ( 100% )", Text("TextMission2"));
@@ -124,6 +135,9 @@ public class CombatTests
 		Assert.Equal(7, Fighter.HP);
 		Do("click BtnUltimate1");
 		Assert.False(Fighter.UseUltimate);
+		while (Time.time < 9) Engine.Step();
+		Do("click BtnUltimate1");
+		Assert.False(Fighter.UseUltimate);
 		while (Time.time < 11) Engine.Step();
 		Do("click BtnUltimate1");
 		Assert.True(Fighter.UseUltimate);
@@ -132,6 +146,8 @@ public class CombatTests
 		Assert.False(Fighter.UseUltimate);
 		Do("wait 10");
 		Assert.True(gc.Fill1.GetComponent<UISprite>().fillAmount >= 1);
+		Do("click BtnUltimate2");
+		Assert.Equal(0, gc.Fill2.GetComponent<UISprite>().fillAmount);
 	}
 
 	[Fact]

@@ -7,9 +7,11 @@ using static Game;
 
 public class PromotionTests
 {
-	static void ServePromotion()
+	static readonly string Promo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/promo/"));
+
+	static void ServePromotion(string promo = null)
 	{
-		var promo = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/promo/"));
+		promo = promo ?? Promo;
 		Environment.SetEnvironmentVariable("UNITY_WWW_REDIRECT", "https://promo.example/=file://" + promo);
 	}
 
@@ -66,5 +68,27 @@ public class PromotionTests
 		var log = Output(() => Do("wait 30"));
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "Show Banner"));
 		Assert.True(Find("PanelVideo").activeSelf);
+	}
+
+	[Fact]
+	public void ListWithNothingForThisAppStaysQuietAndAFailedVideoIsNotKept()
+	{
+		Start();
+		var promo = Path.Combine(Path.GetTempPath(), "gametest-promo-" + Guid.NewGuid().ToString("N")) + "/";
+		Directory.CreateDirectory(promo);
+		foreach (var file in Directory.GetFiles(Promo)) File.Copy(file, promo + Path.GetFileName(file));
+		var list = File.ReadAllText(promo + "appdata.txt");
+		ServePromotion(promo);
+		foreach (var served in new[] { list.Replace("com.lormetix.shadowfightbattle", "com.example.other"), list.Replace("\"com.example.skyrunner\", \"com.example.puzzlebox\", \"com.example.racer\"", "") })
+		{
+			File.WriteAllText(promo + "appdata.txt", served);
+			Do("wait 30");
+			Assert.Equal("", Controller.instance.GetStoreURL());
+		}
+		File.WriteAllText(promo + "appdata.txt", list);
+		File.Delete(promo + "video-skyrunner.mp4");
+		Do("wait 30");
+		Assert.Equal("https://store.example/details?id=com.example.skyrunner", Controller.instance.GetStoreURL());
+		Assert.False(File.Exists(Path.Combine(SaveDir, "video-skyrunner.mp4")));
 	}
 }

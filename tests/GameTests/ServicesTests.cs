@@ -78,6 +78,18 @@ public class ServicesTests
 	}
 
 	[Fact]
+	public void BannerComesFromTheNextNetworkWhenAdmobHasNone()
+	{
+		GoogleMobileAds.Api.MobileAds.NoFill = true;
+		try
+		{
+			Start();
+			Assert.Contains("Audience Network banner shown", Output(LormeTixServices.instance.ads.ShowBanner));
+		}
+		finally { GoogleMobileAds.Api.MobileAds.NoFill = false; }
+	}
+
+	[Fact]
 	public void FacebookInitialisesOnceThenOnlyActivates()
 	{
 		Facebook.Unity.FB.IsInitialized = false;

@@ -133,6 +133,10 @@ namespace LormeTix.CrossPromotion
                         // The response must be a JSON array of app entries. This app's own entry
                         // is found by an exact package-name match.
                         var jsonResult = JSON.Parse(result) as JSONArray;
+                        if (jsonResult == null)
+                        {
+                            return;
+                        }
                         foreach (JSONNode item in jsonResult)
                         {
                             var newAppData = new AppData(item);
@@ -147,10 +151,17 @@ namespace LormeTix.CrossPromotion
                         {
                             // The Contains check keeps retries from adding the same entry to the
                             // promotion list twice.
-                            if(myAppData.IsPromote(item.packageName) && !promotionAppData.Contains(item))
+                            if(myAppData != null && myAppData.IsPromote(item.packageName) && !promotionAppData.Contains(item))
                             {
                                 promotionAppData.Add(item);
                             }
+                        }
+
+                        // A list in which this app promotes no listed game leaves it not ready: nothing
+                        // is counted or downloaded, and the next poll tries again.
+                        if (!isReady)
+                        {
+                            return;
                         }
 
                         // Example: with ShowCount at 2, this fetch makes it 3. It resets to 0 and

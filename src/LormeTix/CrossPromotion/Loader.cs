@@ -9,7 +9,7 @@ namespace LormeTix.CrossPromotion
 
 		/// <summary>
 		/// The callback receives the response body text and runs only once the request has
-		/// completed.
+		/// completed without an error.
 		/// </summary>
 		public void GetText(string url, System.Action<string> callback)
 		{
@@ -70,7 +70,8 @@ namespace LormeTix.CrossPromotion
 
 		IEnumerator loadFileFromURL(string url, System.Action<WWW> callback)
 		{
-			// For a null or empty URL the callback never runs, so callers get no notification.
+			// For a null or empty URL or a failed request the callback never runs, so callers get no
+			// notification and nothing is cached.
 			if (string.IsNullOrEmpty(url))
 			{
 				yield break;
@@ -79,7 +80,7 @@ namespace LormeTix.CrossPromotion
 			{
 				Debug.Log("Loading: " + url);
 				yield return www;
-				if (www.isDone && www != null)
+				if (www.isDone && www != null && string.IsNullOrEmpty(www.error))
 				{
 					callback(www);
 				}

@@ -6,6 +6,7 @@ namespace LormeTix.Services.AdNetwork
     public class AdmobController : MonoBehaviour, IAdNetwork
     {
         GoogleMobileAds.Api.BannerView bannerView;
+        bool isBannerLoaded;
         GoogleMobileAds.Api.InterstitialAd interstitialAd;
         GoogleMobileAds.Api.RewardBasedVideoAd rewardBasedVideo;
 
@@ -68,7 +69,7 @@ namespace LormeTix.Services.AdNetwork
 
         public bool ShowBanner()
         {
-            if (bannerView != null)
+            if (bannerView != null && isBannerLoaded)
             {
                 bannerView.Show();
                 return true;
@@ -82,13 +83,20 @@ namespace LormeTix.Services.AdNetwork
             // Each call makes a new BannerView at the bottom of the screen and replaces the
             // previous reference.
             bannerView = new GoogleMobileAds.Api.BannerView(bannerID, GoogleMobileAds.Api.AdSize.SmartBanner, GoogleMobileAds.Api.AdPosition.Bottom);
+            // Only a loaded banner is shown; until then ShowBanner returns false so another network
+            // can show its own.
+            bannerView.OnAdLoaded += (sender, args) => isBannerLoaded = true;
             GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();
             bannerView.LoadAd(request);
         }
 
         private void AdmobRequestInterstitial()
         {
-            // A new interstitial object is made for every request, replacing the one already held.
+            // A new interstitial object is made for every request; the one already held is destroyed.
+            if (interstitialAd != null)
+            {
+                interstitialAd.Destroy();
+            }
             interstitialAd = new GoogleMobileAds.Api.InterstitialAd(intersitialID);
 
             GoogleMobileAds.Api.AdRequest request = new GoogleMobileAds.Api.AdRequest.Builder().Build();

@@ -68,7 +68,7 @@ namespace LormeTix.Services.AdNetwork
         {
             if (Advertisement.IsReady("banner"))
             {
-                Advertisement.Show("banner");
+                Advertisement.Banner.Show("banner");
                 return true;
             }
 
