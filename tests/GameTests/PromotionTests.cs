@@ -11,8 +11,7 @@ public class PromotionTests
 
 	static void ServePromotion(string promo = null)
 	{
-		promo = promo ?? Promo;
-		Environment.SetEnvironmentVariable("UNITY_WWW_REDIRECT", "https://promo.example/=file://" + promo);
+		Environment.SetEnvironmentVariable("UNITY_WWW_REDIRECT", "https://promo.example/=file://" + (promo ?? Promo));
 	}
 
 	static string Launch()
