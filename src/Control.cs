@@ -38,16 +38,16 @@ public class Control : MonoBehaviour {
     private void OnDrag(Vector2 delta)
     {
         Vector3 pos = UICamera.lastEventPosition - new Vector2(Screen.width / 2, Screen.height / 2);
-        Vector3 object_pos = pos - firstPos;
+        Vector3 offset = pos - firstPos;
 
         // Only the first drag event past 100 pixels fires the action; dragging stays set until the
         // release, so the rest of the swipe does nothing.
-        if (!dragging && object_pos.x >= 100)
+        if (!dragging && offset.x >= 100)
         {
             dragging = true;
             GameControl.gamecontrol.DragRight();
         }
-        else if (!dragging && object_pos.x <= -100)
+        else if (!dragging && offset.x <= -100)
         {
             dragging = true;
             GameControl.gamecontrol.DragLeft();

@@ -33,21 +33,21 @@ public class DataManager : MonoBehaviour
         {
             List<int> tempList = new List<int>();
             string[] temStrings = PlayerPrefs.GetString("daily", "0").Split('-');
-            foreach (var temstringsss in temStrings)
+            foreach (var piece in temStrings)
             {
-                tempList.Add(int.Parse(temstringsss));
+                tempList.Add(int.Parse(piece));
             }
             return tempList;
         }
 
         set
         {
-            string[] tempStringng = new string[value.Count];
-            for (int i = 0; i < tempStringng.Length; i++)
+            string[] tempStrings = new string[value.Count];
+            for (int i = 0; i < tempStrings.Length; i++)
             {
-                tempStringng[i] = value[i] + string.Empty;
+                tempStrings[i] = value[i] + string.Empty;
             }
-            PlayerPrefs.SetString("daily", string.Join("-", tempStringng));
+            PlayerPrefs.SetString("daily", string.Join("-", tempStrings));
         }
     }
 
@@ -55,12 +55,12 @@ public class DataManager : MonoBehaviour
     /// Read, add, write back. A day already present is skipped, so the stored list holds no
     /// duplicates.
     /// </summary>
-    public void AddClaimedDaily(int prefabID)
+    public void AddClaimedDaily(int day)
     {
-        if (!ClaimDailyBonus.Contains(prefabID))
+        if (!ClaimDailyBonus.Contains(day))
         {
             List<int> temList = ClaimDailyBonus;
-            temList.Add(prefabID);
+            temList.Add(day);
             ClaimDailyBonus = temList;
         }
 
@@ -138,11 +138,11 @@ public class DataManager : MonoBehaviour
         // The count is incremented before granting, so days run 1 to 10 and match idDaily.
         _today++;
         PlayerPrefs.SetInt("today",_today);
-        foreach (var dailyss in listDailyItem)
+        foreach (var dailyItem in listDailyItem)
         {
-            if (_today == dailyss.idDaily)
+            if (_today == dailyItem.idDaily)
             {
-                dailyss.Claimed(_today);
+                dailyItem.Claimed(_today);
                 AddClaimedDaily(_today);
             }
         }
@@ -249,19 +249,19 @@ public class DataManager : MonoBehaviour
 
         _today++;
         PlayerPrefs.SetInt("today", _today);
-        foreach (var dailyss in listDailyItem)
+        foreach (var dailyItem in listDailyItem)
         {
-            if (_today == dailyss.idDaily)
+            if (_today == dailyItem.idDaily)
             {
-                dailyss.Claimed(_today);
+                dailyItem.Claimed(_today);
                 AddClaimedDaily(_today);
             }
         }
-        foreach (var dailyss in listDailyItem)
+        foreach (var dailyItem in listDailyItem)
         {
-            if (_today == dailyss.idDaily)
+            if (_today == dailyItem.idDaily)
             {
-                dailyss.Claimed(_today);
+                dailyItem.Claimed(_today);
                 AddClaimedDaily(_today);
             }
         }

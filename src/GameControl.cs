@@ -1120,11 +1120,11 @@ public class GameControl : MonoBehaviour
             mis.CheckMission();
         }
     }
-    public void CreatParticle(Vector3 transform, float time,Vector3 Localscale)
+    public void CreatParticle(Vector3 position, float time,Vector3 Localscale)
     {
         // Picks one of the animator states Impact1 to Impact3 at random.
         int i=Random.Range(1,4);
-        var ins = Instantiate(Particle, transform, Quaternion.identity);
+        var ins = Instantiate(Particle, position, Quaternion.identity);
         ins.transform.GetComponent<Animator>().Play("Impact"+i);
         Destroy(ins.gameObject, time);
         ins.transform.localScale=Localscale;

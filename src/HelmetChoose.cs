@@ -125,10 +125,10 @@ public class HelmetChoose : MonoBehaviour
 		MenuControl.menucontrol.GridWeaponCenterOnchild (transform.parent);
 	}
 
-	public void Ting(bool bla, bool blo)
+	public void Ting(bool showLock, bool showUnlock)
 	{
-		Lock.SetActive (bla);
-		Unlock.SetActive (blo);
+		Lock.SetActive (showLock);
+		Unlock.SetActive (showUnlock);
 		NotEquip.SetActive (false);
 		Equip.SetActive (true);
 	}

@@ -691,7 +691,7 @@ public class MissionManager : MonoBehaviour {
         }
     }
 
-    public void CollectPoint(int point,bool ignoresomething,bool multiplier)
+    public void CollectPoint(int point,bool missedCoin,bool multiplier)
     {
         if (missionmanager.BattleBoss == true)
         {
@@ -723,13 +723,13 @@ public class MissionManager : MonoBehaviour {
                 {
                     if (_nhiemvu.Soluonghientai < _nhiemvu.TargetValue)
                     {
-                        if (ignoresomething == false)
+                        if (missedCoin == false)
                         {
                             _nhiemvu.Soluonghientai += point;
                         }
                         else
                         {
-                            // For mission 15, a flagged pickup resets the run to zero.
+                            // For mission 15, a missed coin resets the run to zero.
                             _nhiemvu.Soluonghientai = 0;
                         }
                     }
@@ -959,7 +959,7 @@ public class MissionManager : MonoBehaviour {
             CheckLevelMission();
             // The delay lets the new labels show before the banner fades in; it is skipped in a
             // boss battle.
-            Invoke("DelayBla", 1f);
+            Invoke("DelayMissionTop", 1f);
             for(int i = 1; i <= 3; i++)
             {
                 PlayerPrefs.DeleteKey("mission" + i.ToString());
@@ -967,7 +967,7 @@ public class MissionManager : MonoBehaviour {
         }
     }
 
-    void DelayBla()
+    void DelayMissionTop()
     {
         if (BattleBoss == false)
         {

@@ -13,14 +13,11 @@ namespace LormeTix.CrossPromotion
 		/// </summary>
 		public void GetText(string url, System.Action<string> callback)
 		{
-			string result = string.Empty;
-			StartCoroutine(loadFileFromURL(url, (isSuccess) =>
+			StartCoroutine(loadFileFromURL(url, (result) =>
 			{
-
-				result = isSuccess.text;
 				if (callback != null)
 				{
-					callback(result);
+					callback(result.text);
 				}
 			}));
 		}
