@@ -101,7 +101,7 @@ public class HelmetChoose : MonoBehaviour
             // Only one helmet shows as equipped: every registered shop entry is toggled.
             foreach (HelmetChoose c in MenuControl.menucontrol.HelmetShop)
             {
-                if (ID == c.GetComponent<HelmetChoose>().ID)
+                if (ID == c.ID)
                 {
                     c.Equip.SetActive(true);
                     c.NotEquip.SetActive(false);
@@ -113,8 +113,8 @@ public class HelmetChoose : MonoBehaviour
                 }
             }
             // Both the shop preview and the in-game player are updated so they stay in sync.
-            GameControl.gamecontrol.PlayerInShop[0].GetComponent<PlayerControl>().ChangeSlotHelmet(IDHelmet);
-			GameControl.gamecontrol.Player[0].GetComponent<PlayerControl>().ChangeSlotHelmet(IDHelmet);
+            GameControl.gamecontrol.PlayerInShop[0].ChangeSlotHelmet(IDHelmet);
+			GameControl.gamecontrol.Player[0].ChangeSlotHelmet(IDHelmet);
 
 			MenuControl.ChangeSlotHelmet = IDHelmet;
         }

@@ -96,9 +96,8 @@ public class LuckySpinUI : MonoBehaviour
                 {
                     phase = 1;
                     Vector3 dirToSlot = prize.transfrom.position - wheel.position; 
-                    Vector3 rotateDir = dirToSlot;
-                    float absAngle = Mathf.Abs(Vector3.Angle(rotateDir, toPointerDirection)); 
-                    float cross = Vector3.Cross(rotateDir, toPointerDirection).z; 
+                    float absAngle = Mathf.Abs(Vector3.Angle(dirToSlot, toPointerDirection)); 
+                    float cross = Vector3.Cross(dirToSlot, toPointerDirection).z; 
                     if (absAngle < 0)
                     {
                         absAngle += 360;
@@ -190,7 +189,7 @@ public class LuckySpinUI : MonoBehaviour
                 var indWeapon = UnityEngine.Random.Range(0, MenuControl.menucontrol.weapon.Count);
                 MenuControl.menucontrol.weapon[indWeapon].WinItem();
                 // Reads the icon from a fixed child path: the second child, then its third child.
-                iconPrize = MenuControl.menucontrol.weapon[indWeapon].transform.GetChild(1).transform.GetChild(2).GetComponent<UISprite>().spriteName;
+                iconPrize = MenuControl.menucontrol.weapon[indWeapon].transform.GetChild(1).GetChild(2).GetComponent<UISprite>().spriteName;
 				stat.Add(prize.num);
                 MenuControl.menucontrol.weapon.Remove(MenuControl.menucontrol.weapon[indWeapon]);
                 break;
@@ -198,7 +197,7 @@ public class LuckySpinUI : MonoBehaviour
                 var indHat = UnityEngine.Random.Range(0, MenuControl.menucontrol.helmet.Count);
                 
                 MenuControl.menucontrol.helmet[indHat].WinItem();
-                iconPrize = MenuControl.menucontrol.helmet[indHat].transform.GetChild(1).transform.GetChild(2).GetComponent<UISprite>().spriteName;
+                iconPrize = MenuControl.menucontrol.helmet[indHat].transform.GetChild(1).GetChild(2).GetComponent<UISprite>().spriteName;
                 stat.Add(prize.num);
                 MenuControl.menucontrol.helmet.Remove(MenuControl.menucontrol.helmet[indHat]);
                 break;

@@ -66,12 +66,8 @@ public class VideoControl : MonoBehaviour {
         
 
     
-        // The controller's index is replaced with this class's own counter before it is saved.
-        result = CurrentVideo;
-
-        
-
-        PlayerPrefs.SetInt("IDDangMo", result);
+        // The controller's index is not used: this class's own counter is saved.
+        PlayerPrefs.SetInt("IDDangMo", CurrentVideo);
     }
 
     void ShowIcon()
@@ -83,8 +79,7 @@ public class VideoControl : MonoBehaviour {
             Debug.Log("No Icon");
             return;
         }
-        Sprite newIcon = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
-        sprIcon.sprite2D = newIcon;
+        sprIcon.sprite2D = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0.5f, 0.5f));
     }
 
     void ShowBanner()
